@@ -15,6 +15,8 @@ namespace UnityEngine {
 		public static Action<string> sceneLoaded = delegate { };
 		public static bool quit;
 		internal static List<GameObject> objects = new List<GameObject>();
+		/// <summary>The objects of the loaded scenes, inactive ones too.</summary>
+		public static GameObject[] Objects { get { return objects.ToArray(); } }
 		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static bool building, buildingPrefab;
 		internal static int frame;
@@ -42,7 +44,7 @@ namespace UnityEngine {
 
 		/// <summary>Drops every object, scene, prefab, tween and pending load: a fresh engine.</summary>
 		public static void Reset() {
-			foreach (GameObject g in objects) g.destroyed = true;
+			foreach (Object o in objects.SelectMany(g => g.components.Concat<Object>(new[] { g }))) o.destroyed = true;
 			objects.Clear(); pendingDestroy.Clear(); scenes.Clear(); prefabs.Clear(); loads.Clear(); routines.Clear();
 			Physics.contacts.Clear();
 			Holoville.HOTween.HOTween.tweens.Clear();
@@ -54,8 +56,8 @@ namespace UnityEngine {
 			Application.loadedLevelName = "";
 		}
 
-		/// <summary>Runs one frame of Time.deltaTime seconds.</summary>
-		public static void Frame() {
+		/// <summary>Runs one frame of Time.deltaTime seconds; true when it ended with a scene load.</summary>
+		public static bool Frame() {
 			frame++;
 			for (int i = 0; i < objects.Count; i++) {
 				foreach (MonoBehaviour mb in Behaviours(objects[i])) {
@@ -80,6 +82,7 @@ namespace UnityEngine {
 			var now = loads.ToArray();
 			loads.Clear();
 			foreach (var load in now) Load(load.Item1, load.Item2, load.Item3);
+			return now.Length > 0;
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours(GameObject g) {
@@ -112,7 +115,7 @@ namespace UnityEngine {
 			try {
 				m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
 			} catch (TargetInvocationException e) {
-				Debug.LogError(e.InnerException);
+				Debug.LogError(string.Join("\n", e.InnerException.ToString().Split('\n').Take(2)));
 			}
 		}
 

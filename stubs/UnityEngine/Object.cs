@@ -83,6 +83,7 @@ namespace UnityEngine {
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
