@@ -218,10 +218,10 @@ public static class Scenes {
 		car.driverAnimator = car.driver.AddComponent<Animator>();
 		AnimatorIKControl ik = car.driver.AddComponent<AnimatorIKControl>();
 		ik.ikActive = true;
-		ik.leftHandTransform = Obj("leftHandTransform", car.transform).AddComponent<Renderer>().transform;
-		ik.rightHandTransform = Obj("rightHandTransform", car.transform).AddComponent<Renderer>().transform;
-		ik.leftLegTransform = Obj("leftLegTransform", car.transform).AddComponent<Renderer>().transform;
-		ik.rightLegTransform = Obj("rightLegTransform", car.transform).AddComponent<Renderer>().transform;
+		ik.leftHandTransform = Obj("leftHandTransform", car.transform, -1, 1.5f, 0.3f).AddComponent<Renderer>().transform;
+		ik.rightHandTransform = Obj("rightHandTransform", car.transform, -1, 1.5f, -0.3f).AddComponent<Renderer>().transform;
+		ik.leftLegTransform = Obj("leftLegTransform", car.transform, -0.6f, 0.6f, 0.3f).AddComponent<Renderer>().transform;
+		ik.rightLegTransform = Obj("rightLegTransform", car.transform, -0.6f, 0.6f, -0.3f).AddComponent<Renderer>().transform;
 		return car.gameObject;
 	}
 

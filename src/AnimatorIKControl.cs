@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// OnAnimatorIK reads the animator field, which this class never assigns, so it must be set on the
-/// component.
+/// OnAnimatorIK drives the Animator on this object, which Start takes into the animator field.
 /// </summary>
 [RequireComponent(typeof(Animator))]
 public class AnimatorIKControl : MonoBehaviour {
@@ -17,6 +16,7 @@ public class AnimatorIKControl : MonoBehaviour {
     // Use this for initialization 
     void Start () 
     {
+        animator = GetComponent<Animator>();
         // The target markers are only hidden; their transforms still drive the IK goals. A null
         // target, or one without a renderer, is skipped.
         if(null != rightHandTransform && null != rightHandTransform.gameObject.renderer)

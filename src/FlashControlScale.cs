@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Stores the starting scale. The coroutines here log messages but never change the scale.
+/// Stores the starting scale, then pulses: every deltaTime the object shrinks to localScale * scale
+/// and comes back.
 /// </summary>
 public class FlashControlScale : MonoBehaviour {
 	
@@ -17,6 +18,7 @@ public class FlashControlScale : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		localScale = gameObject.transform.localScale;		
+		StartCoroutine(loop());
 	}
 	
 	// Update is called once per frame
@@ -28,15 +30,14 @@ public class FlashControlScale : MonoBehaviour {
 		while(true){
 			yield return new WaitForSeconds(deltaTime*1);
 			Debug.Log("Loop");
-			// flash() is an iterator, so calling it without StartCoroutine runs none of its body.
-			flash();
+			yield return StartCoroutine(flash());
 		}
 	}
 	
 	IEnumerator flash(){
-		Debug.Log("scale");
+		gameObject.transform.localScale = localScale * scale;
 		yield return new WaitForSeconds(deltaTime);
-		Debug.Log("Local");
+		gameObject.transform.localScale = localScale;
 		yield return new WaitForSeconds(deltaTime);
 	}
 }

@@ -122,6 +122,7 @@ public class GameWinMenu : MonoBehaviour {
 		GameData.currentLevel++;
 		if (GameData.currentLevel > GameData.totalLevel) {
 		 	GameData.LoadChooseLevel();
+		 	return;
 		}
 
 		GameData.InstantiateLoading ();

@@ -25,6 +25,8 @@ public class RoadTreesControl : MonoBehaviour {
 	}
 
 	void DealTrees() {
-
+		foreach (Transform tree in transform) {
+			tree.localRotation = Quaternion.Euler(0, Random.Range(0, 360), 0);
+		}
 	}
 }

@@ -130,7 +130,7 @@ public class JobTests {
 	[Fact]
 	public void J8_ParkAndWin() {
 		Drive(1, "Level1=2");
-		Do("push Car -10 0 0", "wait 3.98", "push Car 0 0 0", "wait 1.2");
+		Park();
 		Assert.True(GameData.isWin);
 		Assert.Equal("tk2dUIManager", Find("WinMenu(Clone)").transform.parent.name);
 		Assert.Equal(3, PlayerPrefs.GetInt("Level1", -1));

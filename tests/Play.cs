@@ -26,6 +26,11 @@ static class Play {
 		Do("click b_StartGame", "click Button_" + level, "wait 2.2");
 	}
 
+	/// <summary>Drives through the three stars into the bay and stands there until the level is won.</summary>
+	public static void Park() {
+		Do("push Car -10 0 0", "wait 3.98", "push Car 0 0 0", "wait 1.2");
+	}
+
 	public static void Do(params string[] lines) {
 		foreach (string line in lines) Player.Do(line);
 	}
