@@ -21,6 +21,10 @@ public static class Player {
 			Console.WriteLine("no object " + (w.Length > 1 ? w[1] : ""));
 			return;
 		}
+		try { Run(w, n, g); } catch (Exception e) { Console.WriteLine("Error: " + e.Message); }
+	}
+
+	static void Run(string[] w, float[] n, GameObject g) {
 		switch (w[0]) {
 		case "click": g.GetComponent<tk2dUIItem>()?.Click(); break;
 		case "press": g.GetComponent<tk2dButton>()?.Press(); break;

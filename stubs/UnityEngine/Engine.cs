@@ -148,7 +148,9 @@ namespace UnityEngine {
 		}
 
 		static bool Advance(Routine r) {
-			if (!r.body.MoveNext()) { r.handle.done = true; return false; }
+			bool more;
+			try { more = r.body.MoveNext(); } catch (Exception e) { Debug.LogError(e.Message); more = false; }
+			if (!more) { r.handle.done = true; return false; }
 			r.since = frame;
 			WaitForSeconds w = r.body.Current as WaitForSeconds;
 			if (w != null) r.until = Time.time + w.seconds;
