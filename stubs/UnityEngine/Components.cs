@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		/// <summary>Half the screen's height in world units.</summary>
-		public float orthographicSize = 1;
+		const float orthographicSize = 1;
 		public float aspect { get; set; } = 800f / 480f;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>

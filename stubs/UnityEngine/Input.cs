@@ -6,9 +6,9 @@ using System.IO;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum KeyCode { None, C, Escape }
+	public enum KeyCode { C, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch {
 		public Touch(int fingerId, Vector2 position, TouchPhase phase) { this.fingerId = fingerId; this.position = position; this.phase = phase; }

@@ -129,7 +129,7 @@ namespace UnityEngine {
 			get { return parent == null ? localRotation : parent.rotation * localRotation; }
 			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
 		}
-		public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value, Vector3.up); } }
@@ -140,7 +140,7 @@ namespace UnityEngine {
 			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);
 			return parent == null ? p : parent.TransformPoint(p);
 		}
-		public Vector3 InverseTransformPoint(Vector3 point) {
+		internal Vector3 InverseTransformPoint(Vector3 point) {
 			Vector3 p = parent == null ? point : parent.InverseTransformPoint(point);
 			return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
 		}

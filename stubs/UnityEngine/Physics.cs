@@ -52,7 +52,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Vector3 point { get; internal set; }
 		public Collider collider { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public struct Ray {
@@ -100,7 +99,7 @@ namespace UnityEngine {
 				}
 				if (inside || enter > exit || enter < 0 || enter > distance || enter >= best) continue;
 				best = enter;
-				hitInfo = new RaycastHit { point = origin + direction * enter, collider = c, distance = enter };
+				hitInfo = new RaycastHit { point = origin + direction * enter, collider = c };
 			}
 			return best < float.MaxValue;
 		}
