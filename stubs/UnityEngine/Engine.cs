@@ -171,20 +171,18 @@ namespace UnityEngine {
 			var copies = new List<Component>();
 			GameObject root = Copy(original, null, map, copies);
 			root.name = original.name + "(Clone)";
+			Func<object, object> mapped = v => v is Object && map.ContainsKey((Object)v) ? map[(Object)v] : v;
 			foreach (Component c in copies) {
 				for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						object v = f.GetValue(c);
-						Object found;
-						if (v is Object && map.TryGetValue((Object)v, out found)) f.SetValue(c, found);
 						Array a = v as Array;
 						if (a != null && typeof(Object).IsAssignableFrom(a.GetType().GetElementType())) {
 							a = (Array)a.Clone();
-							for (int i = 0; i < a.Length; i++) {
-								if (a.GetValue(i) is Object && map.TryGetValue((Object)a.GetValue(i), out found)) a.SetValue(found, i);
-							}
-							f.SetValue(c, a);
+							for (int i = 0; i < a.Length; i++) a.SetValue(mapped(a.GetValue(i)), i);
+							v = a;
 						}
+						f.SetValue(c, mapped(v));
 					}
 				}
 			}
