@@ -50,7 +50,7 @@ namespace Holoville.HOTween {
 		/// <summary>Advances one frame; true once the tween is over.</summary>
 		internal bool Step() {
 			UnityEngine.Object o = target as UnityEngine.Object;
-			if (o != null && o == null) return true;
+			if ((object)o != null && o == null) return true;
 			elapsed += Time.deltaTime;
 			float e = elapsed - parms.delay;
 			if (e < -1e-4f) return false;
