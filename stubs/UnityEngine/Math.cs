@@ -9,11 +9,7 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public void Set(float newX, float newY) { x = newX; y = newY; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public static float Angle(Vector2 from, Vector2 to) {
-			float d = from.magnitude * to.magnitude;
-			if (d < 1e-15f) return 0;
-			return (float)(Math.Acos(Math.Clamp((from.x * to.x + from.y * to.y) / d, -1, 1)) * 180 / Math.PI);
-		}
+		public static float Angle(Vector2 from, Vector2 to) { return Vector3.Angle(from, to); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
