@@ -62,8 +62,8 @@ public class PanCtrl : MonoBehaviour {
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch t = Input.GetTouch(i);
-                // Only the Ended phase of the grabbing finger releases the wheel.
-                if (t.phase == TouchPhase.Ended && t.fingerId == fId)
+                // The Ended or Canceled phase of the grabbing finger releases the wheel.
+                if ((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && t.fingerId == fId)
                 {
                     isTouch = false;
                     sprite.color = new Color(1, 1, 1, 0.6f);
@@ -84,11 +84,9 @@ public class PanCtrl : MonoBehaviour {
             }
             cPoint = (cPoint - panCenter);
             int z = 0;
-            // The sign comes from comparing the two atan values. The step size is the unsigned
-            // angle between the previous and current points.
-            float tan1 = Mathf.Atan(cPoint.y / cPoint.x);
-            float tan2 = Mathf.Atan(sPoint.y / sPoint.x);
-            if (tan1 > tan2)
+            // The sign comes from the cross product of the previous and current points, which holds
+            // on both sides of the centre. The step size is the unsigned angle between them.
+            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
             {
                 z = 1;
             }

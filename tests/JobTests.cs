@@ -111,6 +111,13 @@ public class JobTests {
 		Assert.Equal(360 - 89f / 90 * 30, Find("hander").transform.localEulerAngles.y, 1);
 		Do("wait 1");
 		Assert.Equal(39f, pan.angle, 1);
+		Do("wait 1", "touch 160 190 60 190");
+		Assert.Equal(55f, pan.angle, 1);
+		Input.touchList.Add(new Touch(1, new Vector2(160, 190), TouchPhase.Began));
+		Engine.Frame();
+		Input.touchList.Add(new Touch(1, new Vector2(160, 190), TouchPhase.Canceled));
+		Do("wait 0.5");
+		Assert.Equal(30f, pan.angle, 1);
 	}
 
 	[Fact]

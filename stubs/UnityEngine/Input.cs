@@ -8,7 +8,7 @@ using System.Linq;
 namespace UnityEngine {
 	public enum KeyCode { C, Escape }
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch {
 		public Touch(int fingerId, Vector2 position, TouchPhase phase) { this.fingerId = fingerId; this.position = position; this.phase = phase; }
