@@ -32,7 +32,7 @@ public class StopStage : MonoBehaviour {
 	
 	void Update () {
 		if(!winOver && !GameData.isGameOver && cube1.time > 1.0f && cube2.time > 1.0f){
-			float angle = Mathf.Abs(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y);
+			float angle = Mathf.Abs(Mathf.Repeat(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y + 180, 360) - 180);
 			if(angle < 20 || angle > 160){
 				winOver = true;
 				GameMain.GetInstance().SetGameWin();

@@ -117,6 +117,7 @@ public class RuleTests {
 	[InlineData(15, true)]
 	[InlineData(30, false)]
 	[InlineData(170, true)]
+	[InlineData(270, false)]
 	public void ParkingWantsTheCarAlongTheBay(float yaw, bool wins) {
 		Drive(1);
 		Find("Car").transform.rotation = Quaternion.Euler(0, yaw, 0);
