@@ -230,7 +230,7 @@ public class Car : MonoBehaviour {
 				{
 					this.countTime=0;
 					this.revSound.Play();
-					HOTween.Kill(this.rightHand);
+					HOTween.Kill(this.rightHand.transform);
 					HOTween.To(this.rightHand.transform,0.25f,new TweenParms().Prop("localRotation",new Vector3(4,0,0),true) .Loops(2,LoopType.YoyoInverse));
 					HOTween.To(this.rightHand.transform,0.25f,new TweenParms().Prop("localRotation",new Vector3(4,0,0),true) .Loops(2,LoopType.YoyoInverse).Delay(1));
 				}

@@ -222,6 +222,7 @@ public class ChooseLevelControl : MonoBehaviour {
 			// Parks every button at slot 0 first so buttons that are not visible stay out of the
 			// way, then fills the visible slots.
 			for(int i=0;i<levels.Length;i++){
+				HOTween.Kill(levels[i].gameObject.transform);
 				levels[i].gameObject.transform.position = locationPosition[0].transform.position;
 			}
 			for(int i=0;i<locationPosition.Length;i++){

@@ -174,9 +174,9 @@ public class JobTests {
 		Rigidbody body = Get<Rigidbody>("Car");
 		Vector3 at = body.transform.position;
 		float time = GameData.gameTime;
-		Assert.Equal((true, 1f, true), (Find("StopMenu").activeSelf, Scale("StopMenu").x, body.isKinematic));
+		Assert.Equal((true, true), (Find("StopMenu").activeSelf, body.isKinematic));
 		Do("wait 1");
-		Assert.Equal((at.x, time, -1f), (body.transform.position.x, GameData.gameTime, body.velocity.x));
+		Assert.Equal((at.x, time, -1f, 1f), (body.transform.position.x, GameData.gameTime, body.velocity.x, Scale("StopMenu").x));
 		Do("click StopMenu/continueButton", "wait 1");
 		Assert.False(Find("StopMenu").activeSelf);
 		Assert.Equal(at.x - 1, body.transform.position.x, 1);
