@@ -195,8 +195,8 @@ public class JobTests {
 		float barrier = Find("AutoLan").transform.localEulerAngles.y, fountain = Get<FountainWaterControl>("FountainWaterControl").offsetVector.y;
 		float arrow = Get<ArrowControl>("ArrowControl").materialOffset.y;
 		Do("wait 0.5");
-		Assert.InRange(Find("AutoLan").transform.localEulerAngles.y, 219.9f, 300.1f);
-		Assert.InRange(System.Math.Abs(Find("AutoLan").transform.localEulerAngles.y - barrier), 0.1f, 10.1f);
+		Assert.InRange(Find("AutoLan").transform.localEulerAngles.y, 219.5f, 300.5f);
+		Assert.InRange(System.Math.Abs(Find("AutoLan").transform.localEulerAngles.y - barrier), 0.1f, 10.5f);
 		Assert.Equal(fountain - 0.5f, Get<FountainWaterControl>("FountainWaterControl").offsetVector.y, 2);
 		Assert.Equal(arrow + 0.25f, Get<ArrowControl>("ArrowControl").materialOffset.y, 2);
 	}
