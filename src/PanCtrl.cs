@@ -86,7 +86,7 @@ public class PanCtrl : MonoBehaviour {
             int z = 0;
             // The sign comes from the cross product of the previous and current points, which holds
             // on both sides of the centre. The step size is the unsigned angle between them.
-            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
+            if (Vector3.Cross(sPoint, cPoint).z > 0)
             {
                 z = 1;
             }
