@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The rules, branches and error paths that the jobs rest on, through the example's scenes.</summary>
+/// <summary>The rules, branches and error paths that play rests on, through the example's scenes.</summary>
 public class RuleTests {
 	[Theory]
 	[InlineData("SoundValue=0.5 BgmValue=0.5", false, false)]

@@ -3,10 +3,10 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of JOBS.md, typed into the example as a player would.</summary>
-public class JobTests {
+/// <summary>What a player does in each part of the game, typed into the example.</summary>
+public class PlayerTests {
 	[Fact]
-	public void J1_StartScreen() {
+	public void StartScreen() {
 		Begin("SoundValue=0.3 BgmValue=0.7");
 		AudioSource music = Camera.main.audio;
 		Assert.Equal((false, 0f, false, 1f, true), (GameData.isOnSound, GameData.soundValue, music.mute, music.volume, music.isPlaying));
@@ -28,7 +28,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J2_Settings() {
+	public void Settings() {
 		Begin("BgmValue=1 SoundValue=1");
 		Do("click b_setting", "click b_music");
 		AudioSource music = Camera.main.audio;
@@ -40,7 +40,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J3_Help() {
+	public void Help() {
 		Begin("BgmValue=0");
 		Do("click b_help");
 		Assert.True(Camera.main.audio.isPlaying && Camera.main.audio.mute);
@@ -56,7 +56,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J4_LevelSelect() {
+	public void LevelSelect() {
 		Begin("Level1=3 Level2=1 Level3=0");
 		Do("click b_StartGame", "wait 2.2");
 		Assert.Contains(log, l => l.StartsWith("maxLevel 4"));
@@ -74,7 +74,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J5_LoadingALevel() {
+	public void LoadingALevel() {
 		Drive(6);
 		Assert.NotNull(Find("Car"));
 		Assert.NotNull(Find("StopStage"));
@@ -83,7 +83,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J6_Driving() {
+	public void Driving() {
 		Drive(1);
 		Car car = Get<Car>("Car");
 		Assert.Equal("TIME:139s", Get<tk2dTextMesh>("Timetext").text);
@@ -103,7 +103,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J6_AndroidWheel() {
+	public void AndroidWheel() {
 		Drive(1, "", "Android");
 		PanCtrl pan = Get<PanCtrl>("pan");
 		Do("touch 190 96 112 190");
@@ -121,7 +121,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J7_Stars() {
+	public void Stars() {
 		Drive(1);
 		Car car = Get<Car>("Car");
 		Assert.Equal((true, false, false), (Find("Star_0").activeSelf, Find("Star_1").activeSelf, Find("Star_2").activeSelf));
@@ -135,7 +135,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J8_ParkAndWin() {
+	public void ParkAndWin() {
 		Drive(1, "Level1=2");
 		Park();
 		Assert.True(GameData.isWin);
@@ -152,7 +152,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J9_CrashAndGameOver() {
+	public void CrashAndGameOver() {
 		Drive(1);
 		Do("push Car 0 0 10", "wait 1.1");
 		Assert.True(GameData.isGameOver);
@@ -168,7 +168,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_Pause() {
+	public void Pause() {
 		Drive(1);
 		Do("push Car -1 0 0", "click stopButton");
 		Rigidbody body = Get<Rigidbody>("Car");
@@ -183,7 +183,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J11_Scenery() {
+	public void Scenery() {
 		Drive(1);
 		Material[] road = Get<Renderer>("RoadControl").materials;
 		Assert.Equal((2f, 3f, 1f, 6f, 40f), (road[0].mainTextureScale.x, road[0].mainTextureScale.y, road[2].mainTextureScale.x, road[2].mainTextureScale.y, road[1].mainTextureScale.x));
@@ -202,7 +202,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J12_HouseAd() {
+	public void HouseAd() {
 		Drive(1);
 		Do("push Car 0 0 10", "wait 1.2");
 		Assert.Contains(log, l => l.StartsWith(" loadhttp://ads.example/"));

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The gaps mended in the scripts, each seen from the example.</summary>
-public class GapTests {
+/// <summary>Parts of the scripts that were missing or broken, each seen from the example.</summary>
+public class MendTests {
 	[Fact]
 	public void DriversIkGoalsFollowTheMarkers() {
 		Drive(1);
