@@ -185,15 +185,15 @@ public class Car : MonoBehaviour {
 		}
 		if(angle>135)
 		{
-			this.currentSpeed=this.rigidbody.velocity.magnitude*1;
+			this.currentSpeed=this.rigidbody.velocity.magnitude;
 		}
 		else
 		{
-			this.currentSpeed=this.rigidbody.velocity.magnitude*-1;
+			this.currentSpeed=-this.rigidbody.velocity.magnitude;
 		}
 		this.driverAnimator.SetFloat("Speed",this.currentSpeed);
 		
-		this.maxDelta=Time.deltaTime*1;
+		this.maxDelta=Time.deltaTime;
 		if(this.currentSpeed<-0.1f)
 		{
 			// Repeat maps localEulerAngles.y from 0..360 to -180..180, so 350 becomes -10. Turn

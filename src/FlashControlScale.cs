@@ -28,7 +28,7 @@ public class FlashControlScale : MonoBehaviour {
 	
 	IEnumerator loop(){
 		while(true){
-			yield return new WaitForSeconds(deltaTime*1);
+			yield return new WaitForSeconds(deltaTime);
 			Debug.Log("Loop");
 			yield return StartCoroutine(flash());
 		}

@@ -22,6 +22,6 @@ public class wheelbang : MonoBehaviour {
 			transform.position = ColliderCenterPoint - (CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance);
 		}
 		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(rotationValue,CorrespondingCollider.steerAngle,90);
-		rotationValue += CorrespondingCollider.rpm * (6) * Time.deltaTime;
+		rotationValue += CorrespondingCollider.rpm * 6 * Time.deltaTime;
 	}
 }
