@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using tk2dRuntime.TileMap;
 
 public class StartSurfaceButtonControl : MonoBehaviour {
 	public tk2dSprite t_Pic;
@@ -19,7 +18,7 @@ public class StartSurfaceButtonControl : MonoBehaviour {
 	}
 
 	public void HidePic() {
-		animator.GetComponent<tk2dSpriteAnimator>().Stop();
+		animator.Stop();
 		t_Pic.transform.localScale = new Vector3(0,0,0);
 		t_txt.transform.localScale = new Vector3(0,0,0);
 	}
@@ -30,7 +29,7 @@ public class StartSurfaceButtonControl : MonoBehaviour {
 	/// </summary>
 	public float OpenBox(float time = 1) {
 		deltaTime = time;
-		animator.GetComponent<tk2dSpriteAnimator>().Play("Open");
+		animator.Play("Open");
 		StartCoroutine (ShowPic (deltaTime));
 
 		return deltaTime;

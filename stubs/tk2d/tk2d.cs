@@ -56,7 +56,3 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 	public void Play(string name) { playing = name; }
 	public void Stop() { playing = null; }
 }
-
-namespace tk2dRuntime.TileMap {
-	class TileMap { }
-}
