@@ -21,7 +21,7 @@ public class houseadnew : MonoBehaviour {
 
 	void Start(){
 		Destroy(gameObject);
-		transform.parent.transform.parent.transform.parent.transform.parent.name = "housead";
+		transform.parent.parent.parent.parent.name = "housead";
 		StartCoroutine(loadbanner());
 	}
 	void OnClick() {
@@ -34,8 +34,8 @@ public class houseadnew : MonoBehaviour {
 		yield return www;
 		string[] arr = www.text.Split (new string[] {"-vg-"},System.StringSplitOptions.None);
 		if(arr.Length < 3 || !IsWebUrl(arr[2])) yield break;
-		bannerurl = arr[1].ToString();
-		www = new WWW (arr[2].ToString());
+		bannerurl = arr[1];
+		www = new WWW (arr[2]);
 		//create and initialise the texture
 		bannerimg = new Texture2D(300,250, TextureFormat.RGB24,false); 
 		yield return www;
@@ -43,12 +43,10 @@ public class houseadnew : MonoBehaviour {
 		www.LoadImageIntoTexture(bannerimg);
 		
 		print ("start "+Screen.width);
-		float ratioscale = 1;
 		
 		newObjectWidth = bwidth;
 		newObjectHeight = bheight;
 		
-		Vector3 scale = new Vector3(Screen.width/800,Screen.height/600,1);
 		loadedinfo = true;
 		print ("loadbanner");
 		gameObject.AddComponent(typeof(UITexture));
