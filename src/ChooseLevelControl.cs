@@ -49,17 +49,17 @@ public class ChooseLevelControl : MonoBehaviour {
 		Camera.main.audio.mute = !GameData.isOnBgm;
 		Camera.main.audio.volume = GameData.bgmValue;
 		Camera.main.audio.Play();
-		int tempint = -1;
+		int grade = -1;
 		// A level counts as cleared when its PlayerPrefs key exists; maxLevel becomes one past the
 		// highest cleared level, so with levels 1 to 4 cleared it is 5.
 		for(int i=1;i<=GameData.totalLevel;i++){
-			tempint = -1;
-			if(GameData.isDebugVersioin){
-				tempint = PlayerPrefs.GetInt("DebugLevel"+i, -1);
+			grade = -1;
+			if(GameData.isDebugVersion){
+				grade = PlayerPrefs.GetInt("DebugLevel"+i, -1);
 			}		else {
-				tempint = PlayerPrefs.GetInt("Level"+i, -1);
+				grade = PlayerPrefs.GetInt("Level"+i, -1);
 			}
-			if(tempint > -1){
+			if(grade > -1){
 				maxLevel = i+1;
 			}
 		}
@@ -130,12 +130,12 @@ public class ChooseLevelControl : MonoBehaviour {
         {
 			isTouch = false;
 			// Releases of 0.1 world units or less snap back instead of turning the page.
-			float distances = UICamera.ScreenToWorldPoint(Input.mousePosition).x - begin.x;
-			Debug.Log("distance : "+distances);
-			if(distances > 0.1f){
+			float distance = UICamera.ScreenToWorldPoint(Input.mousePosition).x - begin.x;
+			Debug.Log("distance : "+distance);
+			if(distance > 0.1f){
 				PrePage();
 			}
-			else if(distances < -0.1f){
+			else if(distance < -0.1f){
 				NextPage();
 			}else{
 				FreshPagesParentRotation();
@@ -180,17 +180,17 @@ public class ChooseLevelControl : MonoBehaviour {
 	void FreshPagesParentRotation(int action = 0){
 		Debug.Log("action : " +action +" : "+Time.time);
 		if(action == -1){
-			float temp = 0;
+			float delay = 0;
 			levels[GetIndex(currentPage-1)].gameObject.transform.position = locationPosition[0].transform.position;
 			for(int i=locationPosition.Length-1;i>0;i--){
 				HOTween.Kill(levels[GetIndex(currentPage+i-1)].gameObject.transform);
 				HOTween.To(levels[GetIndex(currentPage+i-1)].gameObject.transform, m_Time, new TweenParms().
-					Prop("position", locationPosition[i].transform.position).Delay(temp));
-				temp += m_Time;
+					Prop("position", locationPosition[i].transform.position).Delay(delay));
+				delay += m_Time;
 			}
 		}
 		else if(action == 1){
-			float temp = 0;
+			float delay = 0;
 			// The button entering from the right is first placed at the last slot so it slides in
 			// from off screen.
 			levels[GetIndex(currentPage+locationPosition.Length-2)].gameObject.transform.position = locationPosition[locationPosition.Length-1].transform.position;
@@ -198,8 +198,8 @@ public class ChooseLevelControl : MonoBehaviour {
 				for(int i=0;i<locationPosition.Length-1;i++){
 					HOTween.Kill(levels[GetIndex(currentPage+i-1)].gameObject.transform);
 					HOTween.To(levels[GetIndex(currentPage+i-1)].gameObject.transform, m_Time, new TweenParms().
-						Prop("position", locationPosition[i].transform.position).Delay(temp));
-					temp += m_Time;
+						Prop("position", locationPosition[i].transform.position).Delay(delay));
+					delay += m_Time;
 				}
 			}else{
 				for(int i=0;i<locationPosition.Length-1;i++){
@@ -208,14 +208,14 @@ public class ChooseLevelControl : MonoBehaviour {
 					// automatic scroll moving one page at a time.
 					if(i == locationPosition.Length-2){
 					HOTween.To(levels[GetIndex(currentPage+i-1)].gameObject.transform, m_Time, new TweenParms().
-						Prop("position", locationPosition[i].transform.position).Delay(temp).
+						Prop("position", locationPosition[i].transform.position).Delay(delay).
 							OnComplete(ShowWantedLevel));
 					}
 					else {
 						HOTween.To(levels[GetIndex(currentPage+i-1)].gameObject.transform, m_Time, new TweenParms().
-							Prop("position", locationPosition[i].transform.position).Delay(temp));
+							Prop("position", locationPosition[i].transform.position).Delay(delay));
 					}
-					temp += m_Time;
+					delay += m_Time;
 				}
 			}
 		}else{

@@ -9,7 +9,7 @@ public class DisplayWidgetsControl : MonoBehaviour {
 	public GameObject[] widgets;
 	public tk2dUIItem[] buttons;
 	
-	int currnetWord = 0;
+	int currentWidget = 0;
 	
 	float time = .5f;
 	
@@ -36,13 +36,13 @@ public class DisplayWidgetsControl : MonoBehaviour {
 	
 	void OnDestroyDisplay(){
 		// On the last widget the click destroys the whole display.
-		if(currnetWord == widgets.Length-1){
-			widgets[currnetWord].transform.localScale = Vector3.one;
+		if(currentWidget == widgets.Length-1){
+			widgets[currentWidget].transform.localScale = Vector3.one;
 			Destroy(gameObject);
 		}else {
-			widgets[currnetWord].transform.localScale = Vector3.zero;
-			currnetWord ++;
-			widgets[currnetWord].transform.localScale = Vector3.one;
+			widgets[currentWidget].transform.localScale = Vector3.zero;
+			currentWidget ++;
+			widgets[currentWidget].transform.localScale = Vector3.one;
 		}
 	}
 }

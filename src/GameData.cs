@@ -15,7 +15,7 @@ public class GameData : MonoBehaviour {
 	
 	public static bool isWin = false;
 	
-	public static bool isDebugVersioin = false;
+	public static bool isDebugVersion = false;
 	
 	public static bool isOnSound = true;
 	

@@ -46,7 +46,7 @@ public class GameMain : MonoBehaviour {
 		instance = this;
 		cameraIndex = 2;
 		// Debug builds take the level number from scene names of the form "Level<n>".
-		if(GameData.isDebugVersioin && Application.platform == RuntimePlatform.WindowsPlayer){
+		if(GameData.isDebugVersion && Application.platform == RuntimePlatform.WindowsPlayer){
 			if(Application.loadedLevelName.Contains("Level") && Application.loadedLevelName != "Airport"){
 				Debug.Log(" name is : " + Application.loadedLevelName);
 				GameData.currentLevel = int.Parse(Application.loadedLevelName.Substring(5));
@@ -136,7 +136,7 @@ public class GameMain : MonoBehaviour {
 		}
 	}
 	
-	void OnGasDown(tk2dButton soure){
+	void OnGasDown(tk2dButton source){
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 		mdirection = 1;
 		carTarget.wfr.motorTorque = mdirection*carTarget.maxMoto;
@@ -147,7 +147,7 @@ public class GameMain : MonoBehaviour {
 		}
 	}
 	
-	void OnGasUp(tk2dButton soure){
+	void OnGasUp(tk2dButton source){
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		// A release only cuts torque if this button set it, so releasing gas does not cancel
 		// reverse.
@@ -158,7 +158,7 @@ public class GameMain : MonoBehaviour {
 		}
 	}
 	
-	void OnGasInverseDown(tk2dButton soure){
+	void OnGasInverseDown(tk2dButton source){
 		gasButtonInverse.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 		mdirection = -1;
 		// Reverse uses half the forward torque.
@@ -166,7 +166,7 @@ public class GameMain : MonoBehaviour {
 		carTarget.wfl.motorTorque = mdirection*carTarget.maxMoto/2.0f;
 	}
 	
-	void OnGasInverseUp(tk2dButton soure){
+	void OnGasInverseUp(tk2dButton source){
 		gasButtonInverse.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		if(mdirection == -1){
 			carTarget.wfr.motorTorque = 0;
@@ -175,14 +175,14 @@ public class GameMain : MonoBehaviour {
 		}
 	}
 	
-	void OnBreakDown(tk2dButton soure){
+	void OnBreakDown(tk2dButton source){
 		// Holding brake switches to the parking brake torque; the torque is applied in Update only
 		// while the front-right motor torque is 0.
 		carTarget.nowCarBreakToque = carTarget.carParkingBreakToque;
 		breakeButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 	}
 	
-	void OnBreakUp(tk2dButton soure){
+	void OnBreakUp(tk2dButton source){
 		carTarget.nowCarBreakToque = carTarget.carNomalBreakToque;
 		breakeButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 	}
@@ -198,11 +198,11 @@ public class GameMain : MonoBehaviour {
 		// The countdown runs only during active play, and the display never shows a negative time.
 		if(!GameData.isStop && !GameData.isWin && !GameData.isGameOver){
 			GameData.gameTime -= Time.deltaTime;
-			int tempint = ((int)GameData.gameTime);
-			if(tempint < 0){
-				tempint = 0;
+			int seconds = (int)GameData.gameTime;
+			if(seconds < 0){
+				seconds = 0;
 			}
-			Timetext.text = "TIME:"+tempint.ToString()+"s";
+			Timetext.text = "TIME:"+seconds.ToString()+"s";
 			Timetext.Commit();
 		}
 

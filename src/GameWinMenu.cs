@@ -27,7 +27,7 @@ public class GameWinMenu : MonoBehaviour {
 		Application.LoadLevel("ChooseLevel");
 	}
 
-	void LoadStartSuiface() {
+	void LoadStartSurface() {
 		Application.LoadLevel("StartSurface");
 	}
 
@@ -40,7 +40,7 @@ public class GameWinMenu : MonoBehaviour {
 		int grade = Car.GetInstance().getStarCount;
 		Debug.Log("Complete left time : " + GameData.gameTime + " --> Grade : " + grade);
 
-		if (GameData.isDebugVersioin) {
+		if (GameData.isDebugVersion) {
 			if (grade > PlayerPrefs.GetInt("DebugLevel" + GameData.currentLevel, -1)) {
 				PlayerPrefs.SetInt("DebugLevel" + GameData.currentLevel, grade);
 			}

@@ -18,7 +18,7 @@ public class LevelButtonControl : MonoBehaviour {
 		levelNum.text = "Level" + gameObject.name.Substring(7);
 
 		button.OnClick += LoadLevel;
-		if (GameData.isDebugVersioin) {
+		if (GameData.isDebugVersion) {
 			grade = PlayerPrefs.GetInt("DebugLevel" + level.ToString(), -1);
 		} else {
 			grade = PlayerPrefs.GetInt("Level" + level.ToString(), -1);
@@ -61,7 +61,7 @@ public class LevelButtonControl : MonoBehaviour {
 		}
 
 		// Debug builds unlock every level.
-		if (GameData.isDebugVersioin) {
+		if (GameData.isDebugVersion) {
 			SetButtonEnable(true);
 		}
 	}

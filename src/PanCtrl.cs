@@ -8,7 +8,7 @@ public class PanCtrl : MonoBehaviour {
     public float angle;
     private float nowAngle;
     private Vector2 panCenter, cPoint, sPoint;
-    int fint = -1;
+    int touchIndex = -1;
 
     public Camera UIcamera;
     bool isTouch;
@@ -33,7 +33,7 @@ public class PanCtrl : MonoBehaviour {
     {
         if (!isTouch)
         {
-            bool boj = false;
+            bool onWheel = false;
             RaycastHit hit;
             for (int i = 0; i < Input.touchCount; ++i)
             {
@@ -41,14 +41,14 @@ public class PanCtrl : MonoBehaviour {
                 Ray ray = UIcamera.ScreenPointToRay(myTouch.position);
                 // Only a touch that begins on the wheel's collider grabs it. After that, the
                 // finger id is followed.
-                boj = collider.Raycast(ray, out hit, 100000000f);
-                if (boj && myTouch.phase == TouchPhase.Began)
+                onWheel = collider.Raycast(ray, out hit, 100000000f);
+                if (onWheel && myTouch.phase == TouchPhase.Began)
                 {
                     isTouch = true;
                     sprite.color = new Color(1, 1, 1, 1);
                     fId = myTouch.fingerId;
                     nowTouch = myTouch;
-                    fint = i;
+                    touchIndex = i;
                     cPoint.Set(nowTouch.position.x, nowTouch.position.y);
                     // Points are kept relative to the wheel centre.
                     cPoint = cPoint - panCenter;
@@ -83,18 +83,18 @@ public class PanCtrl : MonoBehaviour {
                 }
             }
             cPoint = (cPoint - panCenter);
-            int z = 0;
+            int sign = 0;
             // The sign comes from the cross product of the previous and current points, which holds
             // on both sides of the centre. The step size is the unsigned angle between them.
             if (Vector3.Cross(sPoint, cPoint).z > 0)
             {
-                z = 1;
+                sign = 1;
             }
             else
             {
-                z = -1;
+                sign = -1;
             }
-            nowAngle = z * Vector2.Angle(cPoint, sPoint);
+            nowAngle = sign * Vector2.Angle(cPoint, sPoint);
             angle = angle + nowAngle;
             nowAngle = 0;
             // The current point becomes the next reference, so rotation accumulates frame by

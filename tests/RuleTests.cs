@@ -22,11 +22,11 @@ public class RuleTests {
 		Assert.Equal((true, true, false), (Find("Button_1/star1").activeSelf, Find("Button_1/star2").activeSelf, Find("Button_1/star3").activeSelf));
 		Assert.Equal((true, true, false), (Get<tk2dUIItem>("Button_2").enabled, Get<tk2dUIItem>("Button_3").enabled, Get<tk2dUIItem>("Button_4").enabled));
 		Begin("DebugLevel1=1 Level1=3");
-		GameData.isDebugVersioin = true;
+		GameData.isDebugVersion = true;
 		Do("click b_StartGame");
 		Assert.True(new[] { 2, 5, 20 }.All(n => Get<tk2dUIItem>("Button_" + n).enabled));
 		Assert.Equal((true, false), (Find("Button_1/star1").activeSelf, Find("Button_1/star2").activeSelf));
-		GameData.isDebugVersioin = false;
+		GameData.isDebugVersion = false;
 	}
 
 	[Fact]
