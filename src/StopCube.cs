@@ -15,12 +15,12 @@ public class StopCube : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter(Collider other){
-		if(other.gameObject.name == ("CarCollider") ){
+		if(other.gameObject.name == "CarCollider"){
 			hitObject = other.gameObject.transform.root.gameObject;
 		}
 	}
 	void OnTriggerExit(Collider other){
-		if(other.gameObject.name == ("CarCollider") ){
+		if(other.gameObject.name == "CarCollider"){
 			hitObject = null;
 			time = 0;
 			stage.winOver = false;
